@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class AimButton : MonoBehaviour {
+	WeaponManager weaponManager;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(weaponManager == null){
+			FindWeaponManager();
+		}
+		
+		if(Input.touchCount > 0){
+			foreach(Touch touch in Input.touches){	
+				if(touch.phase == TouchPhase.Began){
+					if(guiTexture.HitTest(touch.position)){
+						weaponManager.gameObject.GetComponent<WeaponManager>().Aim();
+					}
+				}
+			}
+		}	
+	}
+	
+	void FindWeaponManager(){
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		
+		foreach(GameObject player in players){
+			if(player.GetComponent<NetworkView>() != null){
+				NetworkView netView = player.GetComponent<NetworkView>();
+		
+				if(netView.isMine){
+					weaponManager = player.GetComponent<ClassManager>().WeaponsObject.GetComponent<WeaponManager>();
+				}
+			}
+			else{
+				//local game
+				weaponManager = GameObject.Find("Weapons").GetComponent<WeaponManager>();
+			}
+		}
+	}
+	
+	void OnMouseDown(){
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Find : MonoBehaviour 
+{
+	void OnMouseDown()
+	{
+		Application.LoadLevel("ServerList"); 	
+	}
+}

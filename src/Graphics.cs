@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Graphics : MonoBehaviour {
+	
+	void OnMouseDown()
+	{
+		Application.LoadLevel("Options");
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class Gun : MonoBehaviour {
+	public Weapon type;
+	public int Ammo;
+	public int TotalAmmo;
+	
+	void Start(){
+		Ammo = WeaponManager.GetWeaponClipSize(type);
+		TotalAmmo = (WeaponManager.GetWeaponClipSize(type)*4);
+	}
+	
+	public void Shoot(){
+		if(Ammo > 0){
+			Ammo--;
+			audio.Play();
+		}
+	}
+	
+	public void PlaySound(){
+		audio.Play();
+	}
+	
+	public void Reload(){
+		if(TotalAmmo <= 0){
+			return;
+		}
+		
+		int clipSize = WeaponManager.GetWeaponClipSize(type);
+		if(Ammo == clipSize){ //already at clip size, do nothing
+			return;
+		}
+		
+		if(TotalAmmo > clipSize){ //fill clip, take away ammo
+			Ammo = clipSize;
+			TotalAmmo -= clipSize;
+		}
+		else{ //grab rest of ammo
+			Ammo = TotalAmmo;
+			TotalAmmo = 0;
+		}
+	}
+}

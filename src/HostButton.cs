@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HostButton : MonoBehaviour 
+{
+	void OnMouseDown()
+	{
+		Application.LoadLevel("SelectMap");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ServerListNext : MonoBehaviour 
+{
+	void OnMouseUp()
+	{
+		Camera.main.gameObject.GetComponent<ServerList>().StartNumber += Camera.main.gameObject.GetComponent<ServerList>().ServersPerPage;	
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Snow_Goal2 : MonoBehaviour {
+
+
+	void OnTriggerEnter(Collider other) {
+		
+		// A hidden renderer means the first goal has not been reached yet, so entries are ignored.
+		if (!this.GetComponent<MeshRenderer>().enabled) {
+			return;
+		}
+		
+		
+		if (other.gameObject.tag == "Player") {
+			
+			// save the level name
+			PlayerPrefs.SetString("CurrentLevel","Facility");
+			
+			// load the next level
+			Application.LoadLevel("Loading");
+		}
+	}
+}

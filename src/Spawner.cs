@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Spawner : MonoBehaviour 
+{
+	public Transform ObjectToSpawn;
+	
+	void Start () 
+	{
+		if(Network.peerType != NetworkPeerType.Disconnected)
+		{
+			foreach(GameObject obj in FindObjectsOfType(typeof(GameObject)))
+			{
+				obj.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	void OnNetworkLoadedLevel () 
+	{
+		GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
+		GameObject spawn = spawnPoints[Random.Range(0, spawnPoints.Length - 1)];
+	    GameObject obj = Network.Instantiate(ObjectToSpawn, transform.position, transform.rotation, 0) as GameObject;
+	}
+	
+	void OnPlayerDisconnected(NetworkPlayer player)
+	{
+		Network.RemoveRPCs(player, 0	);
+		Network.DestroyPlayerObjects(player);
+	}
+}
