@@ -31,7 +31,7 @@ public class ClassManager : MonoBehaviour {
 			// assign a team
 			GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
 			// Deathmatch has no teams, so no team is assigned.
-			if (Team == Team.None && gameType != GameType.DM) {
+			if (Team == Team.None && gameType != GameType.FFA) {
 				SetMyTeam();
 
 			}
@@ -55,7 +55,7 @@ public class ClassManager : MonoBehaviour {
 		GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
 		// This retries every frame while Team is None outside deathmatch.
 		if (Team == Team.None 
-			&& gameType != GameType.DM) {
+			&& gameType != GameType.FFA) {
 			SetMyTeam();
 		}
 	}
@@ -142,9 +142,9 @@ public class ClassManager : MonoBehaviour {
 	}
 	
 	public void EquipWeapon(string weapon) {
-		// The stored string MP50 maps to Weapon.MP5, and an empty string gives the Shotgun. An
+		// MP50 and MP5 map to Weapon.MP5, and an empty string gives the Shotgun. An
 		// unknown name leaves the weapon unchanged.
-		if (weapon.Equals("MP50"))
+		if (weapon.Equals("MP50") || weapon.Equals("MP5"))
 	        WeaponsObject.GetComponent<WeaponManager>().SelectWeapon(Weapon.MP5);	
 		
 		else if (weapon.Equals("AK47"))

@@ -4,6 +4,8 @@ public class Gun : MonoBehaviour {
 	public Weapon type;
 	public int Ammo;
 	public int TotalAmmo;
+	public float Kick = 0.05f;
+	float kick;
 	
 	void Start(){
 		Ammo = WeaponManager.GetWeaponClipSize(type);
@@ -19,6 +21,20 @@ public class Gun : MonoBehaviour {
 	
 	public void PlaySound(){
 		audio.Play();
+	}
+	
+	// WeaponManager sends this on every shot: the weapon kicks back and settles again.
+	void Recoil(){
+		kick += Kick;
+		transform.localPosition -= Vector3.forward * Kick;
+	}
+	
+	void Update(){
+		if(kick > 0){
+			float back = Mathf.Min(kick, Kick * 10 * Time.deltaTime);
+			kick -= back;
+			transform.localPosition += Vector3.forward * back;
+		}
 	}
 	
 	public void Reload(){

@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum WalkState
+{
+	Idle,
+	Walking
+}
+
 public class NetworkAnimations : MonoBehaviour 
 {
 	private WalkState state;

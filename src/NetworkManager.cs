@@ -36,6 +36,7 @@ public class NetworkManager : MonoBehaviour
 	void OnPlayerConnected(NetworkPlayer player) 
 	{
 		networkView.RPC("SetLevel", RPCMode.All, Application.loadedLevelName);
+		networkView.RPC("SetGameType", RPCMode.All, (int)GameType);
 		Debug.Log(Application.loadedLevelName);
 		Debug.Log("Player connected from " + player.ipAddress + ":" + player.port);
 	}

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public enum Team
 {
+	None = 0,
 	Red = 1,
 	Blue = 2	
 }
@@ -84,6 +85,7 @@ public class Score : MonoBehaviour
 				killCredits = 50;
 					
 				PlayerPrefs.SetInt("Credits", myCredits + killCredits);
+				Kills++;
 			}
 			else
 			{

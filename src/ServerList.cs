@@ -43,7 +43,7 @@ public class ServerList : MonoBehaviour
 			}
 			
 			
-			for(int i = StartNumber; i <= StartNumber + ServersPerPage && i < data.Length; i++)
+			for(int i = StartNumber; i < StartNumber + ServersPerPage && i < data.Length; i++)
 			{
 				HostData element = data[i];
 				if(element.connectedPlayers < element.playerLimit)

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum GraphicsQuality
+{
+	Low,
+	Medium,
+	High
+}
+
 public class SetGraphics : MonoBehaviour {
 	
 	public GraphicsQuality Quality;

@@ -1,5 +1,14 @@
 using UnityEngine;
 
+public enum Weapon
+{
+	MP5,
+	AK47,
+	Sniper,
+	Shotgun,
+	Blaster
+}
+
 public class WeaponManager : MonoBehaviour
 {
 	/// <summary>

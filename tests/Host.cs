@@ -1,0 +1,51 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The host's part: what a scene would hold, built by hand, and input as a player gives it.
+public abstract class Host
+{
+    protected Host() { Peer.Reset(); }
+
+    // An on-screen element at a point of the viewport with its scripts.
+    protected static GameObject Gui(string name, float x, float y, params Type[] scripts)
+    {
+        var go = new GameObject(name, typeof(GUITexture));
+        go.transform.position = new Vector3(x, y, 0);
+        foreach (var t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    protected static GameObject Text(string name, float x = 0.5f, float y = 0.5f, bool enabled = true)
+    {
+        var go = new GameObject(name, typeof(GUIText));
+        go.transform.position = new Vector3(x, y, 0);
+        go.guiText.text = name;
+        go.guiText.enabled = enabled;
+        return go;
+    }
+
+    protected static Vector2 At(GameObject go) { return go.GetComponent<GUIElement>().GetScreenRect().center; }
+    protected static void Tap(Peer peer, GameObject go) { peer.Touch(At(go)); peer.Frame(); }
+    protected static void Click(Peer peer, GameObject go) { peer.Click(At(go)); peer.Frame(); }
+
+    protected static void Frames(int count, params Peer[] peers)
+    {
+        for (int i = 0; i < count; i++) foreach (var p in peers) p.Frame();
+    }
+
+    // Moves a script's private clock back, as if that much time had passed.
+    protected static void Backdate(object script, string field, double seconds)
+    {
+        var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+        f.SetValue(script, ((DateTime)f.GetValue(script)).AddSeconds(-seconds));
+    }
+
+    protected static T Field<T>(object script, string field)
+    {
+        return (T)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(script);
+    }
+}
