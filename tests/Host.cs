@@ -1,4 +1,6 @@
 using System;
+using Object = UnityEngine.Object;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -44,8 +46,53 @@ public abstract class Host
         f.SetValue(script, ((DateTime)f.GetValue(script)).AddSeconds(-seconds));
     }
 
+    protected static string[] ActiveChildren(Transform t)
+    {
+        return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name).ToArray();
+    }
+
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
+    }
+
     protected static T Field<T>(object script, string field)
     {
         return (T)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(script);
+    }
+}
+
+public abstract class Play : Host
+{
+    // A peer in a level with the HUD, a spawn point at the origin and the player spawned.
+    protected static GameObject Soldier(Peer peer, string name = "Player")
+    {
+        Levels.Hud(peer);
+        Levels.Make("SpawnPoint", null).tag = "SpawnPoint";
+        var player = (GameObject)Object.Instantiate(Levels.Player(peer));
+        player.name = name;
+        peer.Frame();
+        return player;
+    }
+
+    protected static GameObject Box(string name, Vector3 position, bool trigger, params Type[] scripts)
+    {
+        var go = Levels.Make(name, null, typeof(BoxCollider), typeof(MeshRenderer));
+        go.GetComponent<BoxCollider>().isTrigger = trigger;
+        go.transform.position = position;
+        foreach (var t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    protected static void Walk(Peer peer, float vertical, int frames)
+    {
+        peer.Axis("Vertical", vertical);
+        Frames(frames, peer);
+        peer.Axis("Vertical", 0);
+    }
+
+    protected static GameObject Gun(GameObject player, string name)
+    {
+        return player.transform.FindChild("Camera").FindChild("Weapons").FindChild(name).gameObject;
     }
 }

@@ -83,12 +83,12 @@ namespace UnityEngine
             {
                 network.Receive();
                 foreach (var go in Active()) go.AwakeAll();
-                foreach (var b in Scripts()) if (!b.started) { b.started = true; Call(b, "Start"); }
-                foreach (var b in Scripts()) if (b.started) Call(b, "Update");
+                foreach (var b in Scripts()) if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+                foreach (var b in Scripts()) if (b.started && b.enabled) Call(b, "Update");
                 Physics.Contacts(this, contacts);
                 foreach (var click in clicks) Mouse(click);
                 Drawn.Clear();
-                foreach (var b in Scripts()) if (b.started) Call(b, "OnGUI");
+                foreach (var b in Scripts()) if (b.started && b.enabled) Call(b, "OnGUI");
                 touches.Clear(); keysDown.Clear(); keysUp.Clear(); clicks.Clear();
                 inputString = ""; pressedButton = null;
                 EndOfFrame();
