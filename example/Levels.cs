@@ -39,8 +39,9 @@ public static class Levels
     {
         var player = Make("Player", null, typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(HealthController),
             typeof(Score), typeof(ClassManager), typeof(NetworkAnimations), typeof(FPSInputController), typeof(VCFirstPersonControl),
-            typeof(TouchLook), typeof(BlockPlacer), typeof(DisableControls));
+            typeof(TouchLook), typeof(BlockPlacer), typeof(DisableControls), typeof(AnimationHack));
         player.tag = "Player";
+        Make("Arms", player.transform, typeof(NetworkView), typeof(DisableIfNotLocal));
         var cam = Make("Camera", player.transform, typeof(Camera), typeof(AudioListener), typeof(TouchLook));
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 0.8f, 0);
@@ -77,10 +78,11 @@ public static class Levels
 
     public static GameObject Zombie(Peer peer)
     {
-        var zombie = Make("Zombie", null, typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource),
+        var zombie = Make("Zombie", null, typeof(NetworkView), typeof(BoxCollider), typeof(CharacterController), typeof(Animation), typeof(AudioSource),
             typeof(Zombie), typeof(ZombieAnimations));
         zombie.tag = "Enemy";
         zombie.GetComponent<CharacterController>().enabled = false;
+        zombie.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
         return peer.Asset(zombie);
     }
 
@@ -126,6 +128,8 @@ public static class Levels
         GameObject.Find("SpawnPoint").transform.position = new Vector3(0, 0, 2);
         var mobs = Make("MobSpawner", null, typeof(MeshRenderer), typeof(MobSpawner)).GetComponent<MobSpawner>();
         mobs.MobsToSpawn = new[] { Zombie(peer) };
+        mobs.MinInterval = 1000;
+        mobs.MaxInterval = 2000;
         Make("MobSpawn", null).tag = "MobSpawn";
         Text("GameType", 0.5f, 0.9f, true, typeof(GameTypeDisplay));
         Text("IP", 0.5f, 0.85f, true, typeof(IPLabel));
@@ -140,6 +144,11 @@ public static class Levels
             case "MultiplayerMenu":
                 Texture("Host", 0.3f, 0.5f, true, typeof(HostButton));
                 Texture("Find", 0.7f, 0.5f, true, typeof(Find));
+                break;
+            case "SelectGameType":
+                Text("Loading", 0.5f, 0.1f, false);
+                foreach (GameType type in Enum.GetValues(typeof(GameType)))
+                    Texture(type.ToString(), type == GameType.FFA ? 0.3f : 0.7f, 0.5f, true, typeof(SelectGameType)).GetComponent<SelectGameType>().GameType = type;
                 break;
             case "SelectMap":
                 Text("Loading", 0.5f, 0.1f, false);

@@ -56,9 +56,9 @@ public abstract class Host
         Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
     }
 
-    protected static T Field<T>(object script, string field)
+    protected static void Set(object script, string field, object value)
     {
-        return (T)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(script);
+        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
     }
 }
 
@@ -94,5 +94,34 @@ public abstract class Play : Host
     protected static GameObject Gun(GameObject player, string name)
     {
         return player.transform.FindChild("Camera").FindChild("Weapons").FindChild(name).gameObject;
+    }
+}
+
+public abstract class Online : Play
+{
+    protected Peer host, joiner;
+
+    // The host opens a match through its menus; the joiner finds it in the server list.
+    protected void Match(GameType type, string joinerWeapon = "")
+    {
+        host = Program.Host("Hana", type);
+        joiner = new Peer();
+        joiner.LevelLoader = level => Levels.Load(joiner, level);
+        PlayerPrefs.SetString("PlayerName", "Jo");
+        PlayerPrefs.SetString("ClassWeapon", joinerWeapon);
+        joiner.Load("ServerList");
+        joiner.Frame();
+        Program.Join(joiner, host);
+        Frames(2, joiner, host);
+    }
+
+    protected static GameObject Player(Peer peer, bool mine)
+    {
+        return peer.Run(() => GameObject.FindGameObjectsWithTag("Player").Single(p => p.networkView.isMine == mine));
+    }
+
+    protected static string[] Messages(Peer peer)
+    {
+        return peer.Run(() => Object.FindObjectsOfType(typeof(GUIText)).Where(t => t.name == "HUDMessage(Clone)").Select(t => ((GUIText)t).text).ToArray());
     }
 }
