@@ -95,6 +95,7 @@ public class NetworkTests : Online
 
         Peer third = null;
         third = new Peer(level => Levels.Load(third, level));
+        PlayerPrefs.SetString("LastIp", host.Address);
         var cam = new GameObject("Camera", typeof(Camera), typeof(NetworkView), typeof(ConnectGUI));
         cam.tag = "MainCamera";
         Levels.Text("Loading", 0.5f, 0.1f, false);
@@ -105,8 +106,7 @@ public class NetworkTests : Online
         Click(third, nat);
         third.Frame();
         Assert.Equal("Use NAT: NO", nat.guiText.text);
-        third.Type(host.Address);
-        third.Frame();
+        Assert.Contains(host.Address, third.Drawn);
         Click(third, button);
         Assert.Equal(NetworkPeerType.Client, Network.peerType);
         Frames(2, host, third);

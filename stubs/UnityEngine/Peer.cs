@@ -27,7 +27,7 @@ namespace UnityEngine
         internal readonly List<Object> destroyQueue = new List<Object>();
         internal string pendingLevel;
         internal readonly List<Touch> touches = new List<Touch>();
-        internal readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         internal readonly HashSet<string> buttons = new HashSet<string>();
         internal readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal string inputString = "", pressedButton;
@@ -69,7 +69,7 @@ namespace UnityEngine
             touches.Add(new Touch { position = position, phase = phase, deltaPosition = delta, fingerId = touches.Count });
         }
         public void Click(Vector2 position) { clicks.Add(position); }
-        public void Key(KeyCode key, bool held = false) { if (held) keysHeld.Add(key); else { keysDown.Add(key); keysUp.Add(key); } }
+        public void Key(KeyCode key) { keysDown.Add(key); keysUp.Add(key); }
         public void Button(string name, bool held) { if (held) buttons.Add(name); else buttons.Remove(name); }
         public void Axis(string name, float value) { axes[name] = value; }
         public void Type(string text) { inputString += text; }
@@ -193,7 +193,6 @@ namespace UnityEngine
         public static int touchCount { get { return P.touches.Count; } }
         public static Touch[] touches { get { return P.touches.ToArray(); } }
         public static string inputString { get { return P.inputString; } }
-        public static bool GetKey(KeyCode key) { return P.keysHeld.Contains(key) || P.keysDown.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return P.keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return P.keysUp.Contains(key); }
         public static bool GetButton(string name) { return P.buttons.Contains(name); }
