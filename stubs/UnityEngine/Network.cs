@@ -155,9 +155,8 @@ namespace UnityEngine
             (type == NetworkPeerType.Server ? this : server)?.buffer.RemoveAll(match);
         }
 
-        internal NetworkConnectionError Connect(Func<NetworkState, bool> match)
+        internal NetworkConnectionError Connect(NetworkState host)
         {
-            var host = all.FirstOrDefault(s => s.type == NetworkPeerType.Server && match(s));
             if (host == null) { Debug.LogError("Connection failed"); return NetworkConnectionError.ConnectionFailed; }
             type = NetworkPeerType.Client;
             server = host;
@@ -213,8 +212,8 @@ namespace UnityEngine
             return NetworkConnectionError.NoError;
         }
 
-        public static NetworkConnectionError Connect(string IP, int remotePort) { return State.Connect(s => s == NetworkState.Server(IP, remotePort, null)); }
-        public static NetworkConnectionError Connect(string GUID) { return State.Connect(s => s == NetworkState.Server(null, 0, GUID)); }
+        public static NetworkConnectionError Connect(string IP, int remotePort) { return State.Connect(NetworkState.Server(IP, remotePort, null)); }
+        public static NetworkConnectionError Connect(string GUID) { return State.Connect(NetworkState.Server(null, 0, GUID)); }
         public static void Disconnect(int timeout) { State.Disconnect(); }
 
         public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group) { return State.Instantiate(prefab, position, rotation); }

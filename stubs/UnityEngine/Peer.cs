@@ -43,7 +43,7 @@ namespace UnityEngine
         }
 
         // Forgets every server and registered host of the process.
-        public static void Reset() { NetworkState.Reset(); }
+        public static void Reset() { count = 0; NetworkState.Reset(); }
 
         // Runs code as this peer, the way the engine runs a script of this device.
         public void Run(Action action)
