@@ -5,6 +5,9 @@ using UnityEngine;
 // of the engine's scenes. Art is left out; GUI elements sit at points of the screen.
 public static class Levels
 {
+    // The least time in milliseconds between waves of zombies (at most twice that).
+    public static int MobInterval = 10000;
+
     public static GameObject Make(string name, Transform parent, params Type[] components)
     {
         var go = new GameObject(name, components);
@@ -128,8 +131,8 @@ public static class Levels
         GameObject.Find("SpawnPoint").transform.position = new Vector3(0, 0, 2);
         var mobs = Make("MobSpawner", null, typeof(MeshRenderer), typeof(MobSpawner)).GetComponent<MobSpawner>();
         mobs.MobsToSpawn = new[] { Zombie(peer) };
-        mobs.MinInterval = 1000;
-        mobs.MaxInterval = 2000;
+        mobs.MinInterval = MobInterval;
+        mobs.MaxInterval = 2 * MobInterval;
         Make("MobSpawn", null).tag = "MobSpawn";
         Text("GameType", 0.5f, 0.9f, true, typeof(GameTypeDisplay));
         Text("IP", 0.5f, 0.85f, true, typeof(IPLabel));

@@ -9,6 +9,7 @@ public static class Program
 {
     public static void Main()
     {
+        Levels.MobInterval = 1000;
         var host = Host("Hana", GameType.TDM);
         var joiner = new Peer();
         joiner.LevelLoader = level => Levels.Load(joiner, level);
