@@ -20,19 +20,22 @@ public static class Levels
 
     public static GameObject Text(string name, float x, float y, bool enabled = true, params Type[] scripts)
     {
-        var go = Make(name, null, typeof(GUIText));
-        go.transform.position = new Vector3(x, y, 0);
+        var go = Element(typeof(GUIText), name, x, y, enabled, scripts);
         go.GetComponent<GUIText>().text = name;
-        go.GetComponent<GUIText>().enabled = enabled;
-        foreach (var t in scripts) go.AddComponent(t);
         return go;
     }
 
     public static GameObject Texture(string name, float x, float y, bool enabled = true, params Type[] scripts)
     {
-        var go = Make(name, null, typeof(GUITexture));
+        return Element(typeof(GUITexture), name, x, y, enabled, scripts);
+    }
+
+    // A GUI element at a point of the viewport, with its scripts.
+    static GameObject Element(Type kind, string name, float x, float y, bool enabled, Type[] scripts)
+    {
+        var go = Make(name, null, kind);
         go.transform.position = new Vector3(x, y, 0);
-        go.GetComponent<GUITexture>().enabled = enabled;
+        ((GUIElement)go.GetComponent(kind)).enabled = enabled;
         foreach (var t in scripts) go.AddComponent(t);
         return go;
     }

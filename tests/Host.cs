@@ -12,24 +12,6 @@ public abstract class Host
 {
     protected Host() { Peer.Reset(); }
 
-    // An on-screen element at a point of the viewport with its scripts.
-    protected static GameObject Gui(string name, float x, float y, params Type[] scripts)
-    {
-        var go = new GameObject(name, typeof(GUITexture));
-        go.transform.position = new Vector3(x, y, 0);
-        foreach (var t in scripts) go.AddComponent(t);
-        return go;
-    }
-
-    protected static GameObject Text(string name, float x = 0.5f, float y = 0.5f, bool enabled = true)
-    {
-        var go = new GameObject(name, typeof(GUIText));
-        go.transform.position = new Vector3(x, y, 0);
-        go.guiText.text = name;
-        go.guiText.enabled = enabled;
-        return go;
-    }
-
     protected static Vector2 At(GameObject go) { return go.GetComponent<GUIElement>().GetScreenRect().center; }
     protected static void Tap(Peer peer, GameObject go) { peer.Touch(At(go)); peer.Frame(); }
     protected static void Click(Peer peer, GameObject go) { peer.Click(At(go)); peer.Frame(); }

@@ -8,7 +8,7 @@ public class MenuTests : Host
     public void SplashTapLoadsLoading()
     {
         var peer = new Peer();
-        var splash = Gui("Splash", 0.5f, 0.5f, typeof(Splash));
+        var splash = Levels.Texture("Splash", 0.5f, 0.5f, true, typeof(Splash));
         peer.Frame();
         Tap(peer, splash);
         Assert.Equal("Loading", peer.LoadedLevel);
@@ -19,16 +19,16 @@ public class MenuTests : Host
     {
         var peer = new Peer();
         PlayerPrefs.SetString("CurrentLevel", "Snow");
-        var loadingText = Text("LoadingText", enabled: false).guiText;
-        var cont = Gui("Continue", 0.2f, 0.5f, typeof(Continue));
+        var loadingText = Levels.Text("LoadingText", 0.5f, 0.5f, false).guiText;
+        var cont = Levels.Texture("Continue", 0.2f, 0.5f, true, typeof(Continue));
         peer.Frame();
         Tap(peer, cont);
         Assert.Equal("Loading", peer.LoadedLevel);
         Assert.True(loadingText.enabled);
         Assert.Equal("Snow", PlayerPrefs.GetString("CurrentLevel"));
 
-        Text("LoadingText", enabled: false);
-        Click(peer, Gui("New", 0.8f, 0.5f, typeof(New)));
+        Levels.Text("LoadingText", 0.5f, 0.5f, false);
+        Click(peer, Levels.Texture("New", 0.8f, 0.5f, true, typeof(New)));
         Assert.Equal("MiddleEast", PlayerPrefs.GetString("CurrentLevel"));
     }
 
@@ -37,10 +37,10 @@ public class MenuTests : Host
     {
         var peer = new Peer(level =>
         {
-            foreach (var map in new[] { "MiddleEast", "Snow" }) Gui("Loading_" + map, 0.5f, 0.9f).guiTexture.enabled = false;
-            Text("LoadingText", 0.1f, 0.1f, false);
-            Text("TapToContinue", 0.1f, 0.2f);
-            Gui("Background", 0.5f, 0.5f, typeof(Loading));
+            foreach (var map in new[] { "MiddleEast", "Snow" }) Levels.Texture("Loading_" + map, 0.5f, 0.9f, false);
+            Levels.Text("LoadingText", 0.1f, 0.1f, false);
+            Levels.Text("TapToContinue", 0.1f, 0.2f);
+            Levels.Texture("Background", 0.5f, 0.5f, true, typeof(Loading));
         });
         peer.Load("Loading");
         peer.Frame();
@@ -65,7 +65,7 @@ public class MenuTests : Host
     public void EndScreensIgnoreInputForAWhile(Type screen, int seconds, string next)
     {
         var peer = new Peer();
-        var go = Gui("End", 0.5f, 0.5f, screen);
+        var go = Levels.Texture("End", 0.5f, 0.5f, true, screen);
         peer.Frame();
         Tap(peer, go);
         Click(peer, go);
@@ -87,7 +87,7 @@ public class MenuTests : Host
     {
         var peer = new Peer();
         var music = new GameObject("Music", typeof(DontDestroy));
-        var go = Gui("Button", 0.5f, 0.5f, button);
+        var go = Levels.Texture("Button", 0.5f, 0.5f, true, button);
         if (go.GetComponent<Back>() != null) go.GetComponent<Back>().To = "MainMenu";
         if (go.GetComponent<ChooseWeapon>() != null) go.GetComponent<ChooseWeapon>().WeaponName = "Sniper";
         peer.Frame();
@@ -102,7 +102,7 @@ public class MenuTests : Host
     {
         var peer = new Peer();
         Network.InitializeServer(15, 25000, false);
-        var back = Gui("Back", 0.5f, 0.5f, typeof(Back));
+        var back = Levels.Texture("Back", 0.5f, 0.5f, true, typeof(Back));
         back.GetComponent<Back>().To = "Connect";
         peer.Frame();
         Click(peer, back);
@@ -121,7 +121,7 @@ public class MenuTests : Host
     public void GraphicsQualitySetsTheClipPlane(GraphicsQuality quality, float clip)
     {
         var peer = new Peer(level => { var cam = new GameObject("Camera", typeof(Camera), typeof(GraphicsQualityManager)); cam.tag = "MainCamera"; });
-        var button = Gui("Quality", 0.5f, 0.5f, typeof(SetGraphics));
+        var button = Levels.Texture("Quality", 0.5f, 0.5f, true, typeof(SetGraphics));
         button.GetComponent<SetGraphics>().Quality = quality;
         peer.Frame();
         Tap(peer, button);
@@ -148,7 +148,7 @@ public class MenuTests : Host
     public void SensitivityScalesTouchLookAndDragsTurnTheView()
     {
         var peer = new Peer();
-        var button = Gui("High", 0.5f, 0.5f, typeof(Setsensitivity));
+        var button = Levels.Texture("High", 0.5f, 0.5f, true, typeof(Setsensitivity));
         button.GetComponent<Setsensitivity>().Quality = GraphicsQuality.High;
         peer.Frame();
         Click(peer, button);
@@ -196,8 +196,8 @@ public class MenuTests : Host
         var peer = new Peer();
         var menu = new GameObject("PauseMenu");
         new GameObject("MPMenu");
-        var pause = Gui("Pause", 0.9f, 0.9f, typeof(PauseMenu));
-        var resume = Gui("Resume", 0.5f, 0.5f, typeof(ResumeGame));
+        var pause = Levels.Texture("Pause", 0.9f, 0.9f, true, typeof(PauseMenu));
+        var resume = Levels.Texture("Resume", 0.5f, 0.5f, true, typeof(ResumeGame));
         resume.transform.parent = menu.transform;
         peer.Frame();
         Assert.False(menu.activeSelf);
@@ -209,7 +209,7 @@ public class MenuTests : Host
         Assert.Equal(1f, Time.timeScale);
 
         Tap(peer, pause);
-        var quit = Gui("Quit", 0.5f, 0.2f, typeof(SaveAndQuit));
+        var quit = Levels.Texture("Quit", 0.5f, 0.2f, true, typeof(SaveAndQuit));
         new GameObject("Music", typeof(DontDestroy));
         Click(peer, quit);
         Assert.Equal(1f, Time.timeScale);
@@ -224,7 +224,7 @@ public class MenuTests : Host
         Network.InitializeServer(15, 25000, false);
         new GameObject("PauseMenu");
         var mpMenu = new GameObject("MPMenu");
-        var pause = Gui("Pause", 0.9f, 0.9f, typeof(PauseMenu));
+        var pause = Levels.Texture("Pause", 0.9f, 0.9f, true, typeof(PauseMenu));
         peer.Frame();
         Tap(peer, pause);
         Assert.True(mpMenu.activeSelf);
@@ -238,7 +238,7 @@ public class MenuTests : Host
         PlayerPrefs.SetString("PlayerName", "Bob");
         var cam = new GameObject("Camera", typeof(Camera), typeof(EditName));
         cam.tag = "MainCamera";
-        var confirm = Gui("Confirm", 0.5f, 0.2f, typeof(ConfirmName));
+        var confirm = Levels.Texture("Confirm", 0.5f, 0.2f, true, typeof(ConfirmName));
         peer.Frame();
         Assert.Contains("Bob", peer.Drawn);
         peer.Type("\b\b\bAlexanderTheGreat");
