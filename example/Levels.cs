@@ -47,6 +47,7 @@ public static class Levels
             typeof(Score), typeof(ClassManager), typeof(NetworkAnimations), typeof(FPSInputController), typeof(VCFirstPersonControl),
             typeof(TouchLook), typeof(BlockPlacer), typeof(DisableControls), typeof(AnimationHack));
         player.tag = "Player";
+        player.GetComponent<TouchLook>().axes = TouchLook.RotationAxes.MouseX;
         Make("Arms", player.transform, typeof(NetworkView), typeof(DisableIfNotLocal));
         var cam = Make("Camera", player.transform, typeof(Camera), typeof(AudioListener), typeof(TouchLook));
         cam.tag = "MainCamera";

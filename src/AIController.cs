@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The enemy's controller. AISetTarget hands it the target and that target's point every frame,
-/// Enemy enables it when the player comes near, and the sights read its health.
+/// Enemy enables it when the player comes near, shots lower its health and the sights read it.
 /// </summary>
 public class AIController : MonoBehaviour
 {
@@ -11,4 +11,12 @@ public class AIController : MonoBehaviour
     public Transform otherTargetPoint;
     public float health = 100f;
     public float targetPointHeight = 1f;
+
+    [RPC]
+    void TakeDamage(NetworkViewID viewId, float damage, NetworkViewID attackerViewId)
+    {
+        // Every enemy gets the shot; only the one with this view takes the damage.
+        if (networkView.viewID == viewId)
+            health -= damage;
+    }
 }

@@ -64,15 +64,14 @@ public class BlockPlacer : MonoBehaviour {
 		if (blocksLeft <= 0 && ts.TotalSeconds > 60)
 			blocksLeft = 16;
 		
-		// The count drops before the check, so the attempt that reaches zero builds nothing.
-		// Attempts rejected by the 500 ms wait below also use up a block.
-		if ((blocksLeft -= 1) <= 0)
+		if (blocksLeft <= 0)
 			return;
 		
-		// At most one block is placed every 500 ms.
+		// At most one block is placed every 500 ms; a press refused here costs no block.
 		if (ts.TotalMilliseconds < 500)
 			return;
 		
+		blocksLeft -= 1;
 		lastBlock = DateTime.Now;
 		
 		// find the main camera
@@ -104,7 +103,7 @@ public class BlockPlacer : MonoBehaviour {
 						if (hit.normal.z == 0) {
 						Vector3 newPos = Grid(hit.point);
 						Vector3 gridPoint = new Vector3(newPos.x , hit.point.y, newPos.z);
-						if (IfPosEmpty(gridPoint)) {
+						if (IfPosEmpty(gridPoint + hit.normal / 2)) {
 							GameObject o = (Network.Instantiate(Block , gridPoint, Quaternion.identity, 0)) as GameObject;
 							o.name = "Block";
 							// The block is lifted by half a unit along the normal so it rests on

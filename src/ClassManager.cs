@@ -17,15 +17,15 @@ public class ClassManager : MonoBehaviour {
 		if (networkView.isMine) {
 	        EquipWeapon();
 			
-			// This goes to all peers, including this one, so every copy of this player equips the
-			// same weapon.
-			networkView.RPC("SetWeapon", RPCMode.All, networkView.viewID, PlayerPrefs.GetString("ClassWeapon"));
+			// This goes to all peers, including this one and those that join later, so every copy of
+			// this player equips the same weapon.
+			networkView.RPC("SetWeapon", RPCMode.AllBuffered, networkView.viewID, PlayerPrefs.GetString("ClassWeapon"));
 			
 			// send name and selected weapon to all other clients
 			if (PlayerPrefs.GetString("PlayerName") != null)
-				networkView.RPC("SetName", RPCMode.All, networkView.viewID, PlayerPrefs.GetString("PlayerName"));
+				networkView.RPC("SetName", RPCMode.AllBuffered, networkView.viewID, PlayerPrefs.GetString("PlayerName"));
 			
-			networkView.RPC("SetRank", RPCMode.All, networkView.viewID, Rank.GetCurrentRank());
+			networkView.RPC("SetRank", RPCMode.AllBuffered, networkView.viewID, Rank.GetCurrentRank());
 			
 			
 			// assign a team
@@ -67,7 +67,7 @@ public class ClassManager : MonoBehaviour {
 		if (networkView.isMine && GameObject.Find("Team") != null)
 			GameObject.Find("Team").GetComponent<GUIText>().text = Team.ToString();
 			
-		networkView.RPC("SetTeam", RPCMode.All , 
+		networkView.RPC("SetTeam", RPCMode.AllBuffered , 
 			networkView.viewID,(int) Team);
 	}
 	

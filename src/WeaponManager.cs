@@ -131,13 +131,13 @@ public class WeaponManager : MonoBehaviour
 				hit = new RaycastHit();
 				if (Physics.Raycast(new Ray(mainCam.transform.position, mainCam.transform.TransformDirection(Vector3.forward)),
 					out hit, GetWeaponRange(SelectedWeapon))) {
-					// Only objects tagged "Enemy" receive damage over the network; the opponent
-					// applies the damage on its own side. Any other hit spawns the impact effect.
+					// Only objects tagged "Enemy" receive damage over the network; every peer,
+					// the hit object's owner included, applies it. Any other hit spawns the impact effect.
 					if (hit.transform.gameObject.tag == "Enemy")
 					{
 						NetworkView hitObj = hit.transform.gameObject.GetComponent<NetworkView>();
 						// Send the shot via RPC to the hit obj, we will let them pick up the damage and respond accordingly
-						hitObj.RPC("TakeDamage", RPCMode.Others, hitObj.viewID, GetWeaponDamage(SelectedWeapon), netView.viewID);						
+						hitObj.RPC("TakeDamage", RPCMode.All, hitObj.viewID, GetWeaponDamage(SelectedWeapon), netView.viewID);						
 					}
 					else
 					{

@@ -107,6 +107,8 @@ public class CampaignTests : Play
         Assert.Equal("Aim Assist: ON", toggle.guiText.text);
 
         var seen = Enemy(new Vector3(4, 0, 10), 100);
+        seen.AddComponent<NetworkView>();
+        seen.AddComponent<BoxCollider>().size = new Vector3(1, 4, 1);
         Enemy(new Vector3(0, 0, -3), 100);
         Enemy(new Vector3(1, 0, 4), 0);
         var player = Soldier(peer);
@@ -117,6 +119,9 @@ public class CampaignTests : Play
         Assert.Equal(30f, cam.fieldOfView);
         Assert.False(GameObject.Find("Crosshair").guiTexture.enabled);
         Assert.True(seen.GetComponent<Enemy>().CanSeeMe());
+        Backdate(player.GetComponentInChildren<WeaponManager>(), "lastShot", 1);
+        Tap(peer, GameObject.Find("ShootButton"));
+        Assert.Equal(50f, seen.GetComponent<AIController>().health);
     }
 
     [Fact]

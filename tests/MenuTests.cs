@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : Host
+public class MenuTests : Play
 {
     [Fact]
     public void SplashTapLoadsLoading()
@@ -154,10 +154,8 @@ public class MenuTests : Host
         Click(peer, button);
         Assert.Equal("High", PlayerPrefs.GetString("Sensitivity"));
 
-        var player = new GameObject("Player", typeof(TouchLook));
+        var player = Soldier(peer);
         var look = player.GetComponent<TouchLook>();
-        look.axes = TouchLook.RotationAxes.MouseX;
-        peer.Frame();
         Assert.Equal(30f, look.sensitivityX);
         player.SendMessage("LowerSensitivity");
         player.SendMessage("ResetSensitivity");
@@ -170,6 +168,10 @@ public class MenuTests : Host
         peer.Touch(new Vector2(900, 300), TouchPhase.Moved, new Vector2(40, 0));
         peer.Frame();
         Assert.InRange(player.transform.localEulerAngles.y, 1f, 30f);
+        peer.Touch(new Vector2(900, 300), TouchPhase.Moved, new Vector2(2, 40));
+        peer.Frame();
+        Assert.Equal(0f, player.transform.localEulerAngles.x);
+        Assert.InRange(Camera.main.transform.localEulerAngles.x, 300f, 359f);
     }
 
     [Fact]

@@ -184,6 +184,19 @@ public class NetworkTests : Online
         var hack = host.Run(() => new GameObject("Hack", typeof(Camera), typeof(CameraHack)));
         host.Frame();
         Assert.True(hack.camera.enabled);
+
+        Tap(host, host.Run(() => GameObject.Find("Pause")));
+        Click(host, host.Run(() => GameObject.Find("ChangeTeam")));
+        Peer third = null;
+        third = new Peer(level => Levels.Load(third, level));
+        third.Load("ServerList");
+        third.Frame();
+        Program.Join(third, host);
+        Frames(2, third, host, joiner);
+        var seen = third.Run(() => GameObject.FindGameObjectsWithTag("Player")).Single(p => p.networkView.viewID == jo.networkView.viewID);
+        var copy = seen.GetComponent<ClassManager>();
+        Assert.Equal(("Jo", "Private I", Weapon.MP5, Team.Blue), (copy.PlayerName, copy.PlayerRank, seen.GetComponentInChildren<WeaponManager>().SelectedWeapon, copy.Team));
+        Assert.Equal(Team.Blue, mine.GetComponent<ClassManager>().Team);
     }
 
     [Fact]
@@ -220,7 +233,7 @@ public class NetworkTests : Online
     }
 
     [Fact]
-    public void ZombiesChaseAttackAndDieToAClientsShots()
+    public void ZombiesChaseAttackAndDieToTheHostsAndClientsShots()
     {
         Match(GameType.FFA);
         var spawner = host.Run(() => GameObject.Find("MobSpawner").GetComponent<MobSpawner>());
@@ -248,17 +261,17 @@ public class NetworkTests : Online
         Assert.Equal("z_die", dying.Played.Last());
         Assert.True(zombies[1] == null && copies[1] == null);
 
-        var mine = Player(joiner, true);
-        var target = copies[0].transform.position;
-        mine.transform.LookAt(new Vector3(target.x, mine.transform.position.y, target.z));
-        var weapons = mine.GetComponentInChildren<WeaponManager>();
-        var shoot = joiner.Run(() => GameObject.Find("ShootButton"));
-        for (int i = 0; i < 2; i++)
+        foreach (var peer in new[] { host, joiner })
         {
-            Backdate(weapons, "lastShot", 1);
-            Tap(joiner, shoot);
+            var shooter = Player(peer, true);
+            var target = peer.Run(() => GameObject.FindGameObjectsWithTag("Enemy").Single()).transform.position;
+            shooter.transform.LookAt(new Vector3(target.x, shooter.transform.position.y, target.z));
+            Backdate(shooter.GetComponentInChildren<WeaponManager>(), "lastShot", 1);
+            Tap(peer, peer.Run(() => GameObject.Find("ShootButton")));
             host.Frame();
+            Assert.Equal(peer == host ? 50f : 0f, zombies[0].GetComponent<Zombie>().Health);
         }
+        var mine = Player(joiner, true);
         Assert.True(zombies[0].GetComponent<Zombie>().Dead);
         Frames(2, joiner);
         Assert.Contains("z_hit", copies[0].animation.Played);
@@ -293,7 +306,8 @@ public class NetworkTests : Online
         var mine = Player(host, true);
         var placer = mine.GetComponent<BlockPlacer>();
         float z = mine.transform.position.z;
-        Eye(mine).localRotation = Quaternion.Euler(60, 0, 0);
+        Eye(mine).localRotation = Quaternion.Euler(60, 5, 0);
+        Set(placer, "blocksLeft", 3);
         Backdate(placer, "lastBlock", 1);
         host.Key(KeyCode.E);
         Frames(1, host, joiner);
@@ -304,20 +318,27 @@ public class NetworkTests : Online
         Assert.Single(joiner.Run(() => GameObject.FindGameObjectsWithTag("Destructible")));
         Assert.Equal(1, host.Run(() => GameObject.Find("BuildSound")).GetComponent<AudioSource>().Plays);
         Assert.False(host.Run(() => placer.IfPosEmpty(block.transform.position)));
+        Backdate(placer, "lastBlock", 1);
+        host.Key(KeyCode.E);
+        host.Frame();
+        Assert.Single(host.Run(() => GameObject.FindGameObjectsWithTag("Destructible")));
 
         Eye(mine).localRotation = Quaternion.identity;
         var wall = host.Run(() => Box("Wall", new Vector3(0, 0.8f, z + 3), false));
         wall.tag = "Destructible";
-        Set(placer, "blocksLeft", 1);
         Backdate(placer, "lastBlock", 1);
         host.Key(KeyCode.E);
         host.Frame();
-        Assert.True(host.Run(() => placer.IfPosEmpty(new Vector3(0, 0.8f, z + 2))));
+        Assert.False(host.Run(() => placer.IfPosEmpty(new Vector3(0, 0.8f, z + 2))));
+        Backdate(placer, "lastBlock", 1);
+        host.Key(KeyCode.E);
+        host.Frame();
+        Assert.True(host.Run(() => placer.IfPosEmpty(new Vector3(0, 0.8f, z + 1))));
         Backdate(placer, "lastBlock", 61);
         host.Key(KeyCode.E);
         Frames(1, host, joiner);
-        Assert.False(host.Run(() => placer.IfPosEmpty(new Vector3(0, 0.8f, z + 2))));
-        Assert.Equal(2, joiner.Run(() => GameObject.FindGameObjectsWithTag("Destructible")).Length);
+        Assert.False(host.Run(() => placer.IfPosEmpty(new Vector3(0, 0.8f, z + 1))));
+        Assert.Equal(3, joiner.Run(() => GameObject.FindGameObjectsWithTag("Destructible")).Length);
     }
 
     [Fact]
