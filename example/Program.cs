@@ -43,11 +43,11 @@ public static class Program
         return peer;
     }
 
-    // Presses Connect on the first game that the server list shows, then runs both peers
-    // until the joiner is in the host's level with its player.
-    public static void Join(Peer joiner, Peer host)
+    // Presses Connect on a row of the server list (the first game by default), then runs both
+    // peers until the joiner is in the host's level with its player.
+    public static void Join(Peer joiner, Peer host, int row = 0)
     {
-        joiner.Press("Connect");
+        joiner.Press("Connect", row);
         for (int i = 0; i < 4; i++)
         {
             joiner.Frame();

@@ -78,20 +78,21 @@ public class NetworkTests : Online
         empty.Frame();
         Assert.Contains("Searching for public games...", empty.Drawn);
 
+        new Peer().Run(() => { Network.InitializeServer(15, 25000, false); MasterServer.RegisterHost(ServerList.MasterGameName, "Other", ""); });
         host = Program.Host("Hana", GameType.TDM);
         joiner = new Peer();
         joiner.LevelLoader = level => Levels.Load(joiner, level);
         joiner.Load("ServerList");
         joiner.Frame();
-        Assert.Equal(new[] { "Hana's game [Warehouse] 1/16", "Connect" }, joiner.Drawn);
+        Assert.Equal(new[] { "Other 1/16", "Connect", "Hana's game [Warehouse] 1/16", "Connect" }, joiner.Drawn);
         var connecting = GameObject.Find("Connecting").guiText;
-        Program.Join(joiner, host);
+        Program.Join(joiner, host, 1);
         Assert.True(connecting.enabled);
         Assert.Equal(host.Address, PlayerPrefs.GetString("LastIp"));
         Assert.Equal("Warehouse", joiner.LoadedLevel);
         Assert.Equal((int)GameType.TDM, PlayerPrefs.GetInt("GameType"));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Player").Length);
-        Assert.Equal(2, Hosts(host).Single().connectedPlayers);
+        Assert.Equal(2, Hosts(host).Single(h => h.comment == host.Address).connectedPlayers);
 
         Peer third = null;
         third = new Peer(level => Levels.Load(third, level));
@@ -279,6 +280,27 @@ public class NetworkTests : Online
         Assert.Equal(1, mine.GetComponent<Score>().Kills);
         Assert.Equal(100, joiner.Run(() => PlayerPrefs.GetInt("Experience")));
         Assert.Contains("+100 Exp", Messages(joiner));
+    }
+
+    [Fact]
+    public void CopiesFollowTheirOwnerAndZombiesChaseWhereThePlayerIs()
+    {
+        Match(GameType.FFA);
+        var hana = Player(host, true);
+        host.Run(() => hana.networkView.RPC("TakeDamage", RPCMode.All, hana.networkView.viewID, 100f, new NetworkViewID()));
+        Backdate(host.Run(() => GameObject.Find("MobSpawner").GetComponent<MobSpawner>()), "lastSpawn", 40);
+        Walk(joiner, 1, 150);
+        Frames(2, host, joiner);
+        var copy = Player(host, false).transform;
+        Near(Player(joiner, true).transform.position, copy.position);
+        var zombies = host.Run(() => GameObject.FindGameObjectsWithTag("Enemy"));
+        Assert.NotEmpty(zombies);
+        foreach (var zombie in zombies)
+        {
+            var toCopy = copy.position - zombie.transform.position;
+            Near(new Vector3(toCopy.x, 0, toCopy.z).normalized, zombie.transform.forward);
+            Near(zombie.transform.position, joiner.Run(() => GameObject.FindGameObjectsWithTag("Enemy")).Single(z => z.networkView.viewID == zombie.networkView.viewID).transform.position);
+        }
     }
 
     [Fact]

@@ -136,6 +136,23 @@ namespace UnityEngine
             return local;
         }
 
+        // At the end of a frame the pose of each object that this peer created with
+        // Network.Instantiate goes to the other peers, as a NetworkView observing its Transform
+        // sends it; each copy takes it at the start of that peer's next frame.
+        internal void Sync()
+        {
+            var to = Others();
+            if (!to.Any()) return;
+            foreach (var view in peer.objects.SelectMany(go => go.components.OfType<NetworkView>()).Where(v => v.owner == peer && !v.destroyed)
+                .GroupBy(v => v.transform.root).Select(g => g.First()).ToList())
+            {
+                var id = view.viewID;
+                Vector3 position = view.transform.root.position;
+                Quaternion rotation = view.transform.root.rotation;
+                Spread(other => { var copy = Find(other, id); if (copy != null) { copy.transform.root.position = position; copy.transform.root.rotation = rotation; } }, false, id, to);
+            }
+        }
+
         internal void Destroy(NetworkViewID id)
         {
             RemoveRPCs(b => b.view == id);

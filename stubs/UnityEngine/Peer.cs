@@ -31,6 +31,7 @@ namespace UnityEngine
         internal readonly HashSet<string> buttons = new HashSet<string>();
         internal readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal string inputString = "", pressedButton;
+        internal int pressedIndex;
         readonly List<Vector2> clicks = new List<Vector2>();
         readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -73,7 +74,8 @@ namespace UnityEngine
         public void Button(string name, bool held) { if (held) buttons.Add(name); else buttons.Remove(name); }
         public void Axis(string name, float value) { axes[name] = value; }
         public void Type(string text) { inputString += text; }
-        public void Press(string guiButton) { pressedButton = guiButton; }
+        // Presses the GUILayout button with this label, the index-th of those drawn with it.
+        public void Press(string guiButton, int index = 0) { pressedButton = guiButton; pressedIndex = index; }
 
         public void Load(string level) { Run(() => LoadNow(level)); }
 
@@ -91,6 +93,7 @@ namespace UnityEngine
                 foreach (var b in Scripts()) if (b.started && b.enabled) Call(b, "OnGUI");
                 touches.Clear(); keysDown.Clear(); keysUp.Clear(); clicks.Clear();
                 inputString = ""; pressedButton = null;
+                network.Sync();
                 EndOfFrame();
             });
         }
