@@ -325,6 +325,7 @@ public class NetworkTests : Online
     public void BlocksGoOnTheGridOrAgainstAFaceAtTheirRate()
     {
         Match(GameType.FFA);
+        Player(joiner, true).transform.position = new Vector3(9, 0, 0);
         var mine = Player(host, true);
         var placer = mine.GetComponent<BlockPlacer>();
         float z = mine.transform.position.z;
