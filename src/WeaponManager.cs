@@ -131,8 +131,8 @@ public class WeaponManager : MonoBehaviour
 				hit = new RaycastHit();
 				if (Physics.Raycast(new Ray(mainCam.transform.position, mainCam.transform.TransformDirection(Vector3.forward)),
 					out hit, GetWeaponRange(SelectedWeapon))) {
-					// Only objects tagged "Enemy" receive damage over the network; every peer,
-					// the hit object's owner included, applies it. Any other hit spawns the impact effect.
+					// Only objects tagged "Enemy" receive damage over the network, applied by every
+					// peer, the hit object's owner included. Any other hit spawns the impact effect.
 					if (hit.transform.gameObject.tag == "Enemy")
 					{
 						NetworkView hitObj = hit.transform.gameObject.GetComponent<NetworkView>();
