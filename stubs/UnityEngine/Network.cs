@@ -82,7 +82,7 @@ namespace UnityEngine
             var now = inbox.ToList();
             inbox.Clear();
             foreach (var message in now) Peer.Catch(message);
-            foreach (var view in peer.objects.SelectMany(go => go.components.OfType<NetworkView>()).Where(v => v.viewID.id == 0).ToList())
+            foreach (var view in Views(peer.objects).Where(v => v.viewID.id == 0).ToList())
                 view.viewID = new NetworkViewID { id = ++sceneViews };
         }
 
@@ -115,19 +115,24 @@ namespace UnityEngine
             if (!view.gameObject.Message(name, args)) Debug.LogError("RPC call failed: " + name + " has no receiver");
         }
 
+        static IEnumerable<NetworkView> Views(IEnumerable<GameObject> objects)
+        {
+            return objects.SelectMany(go => go.components.OfType<NetworkView>());
+        }
+
         static NetworkView Find(Peer peer, NetworkViewID id)
         {
-            return peer.objects.SelectMany(go => go.components.OfType<NetworkView>()).FirstOrDefault(v => v.viewID == id && !v.destroyed);
+            return Views(peer.objects).FirstOrDefault(v => v.viewID == id && !v.destroyed);
         }
 
         internal Object Instantiate(Object prefab, Vector3 position, Quaternion rotation)
         {
             var root = prefab is Component c ? c.gameObject : (GameObject)prefab;
-            var ids = root.Hierarchy().SelectMany(go => go.components.OfType<NetworkView>()).Select(v => ++allocatedViews).ToList();
+            var ids = Views(root.Hierarchy()).Select(v => ++allocatedViews).ToList();
             var owner = peer;
             Func<Object> make = () => Object.Instantiate(prefab, position, rotation, copy =>
             {
-                var views = copy.Hierarchy().SelectMany(go => go.components.OfType<NetworkView>()).ToList();
+                var views = Views(copy.Hierarchy()).ToList();
                 for (int i = 0; i < views.Count; i++) { views[i].viewID = new NetworkViewID { id = ids[i] }; views[i].owner = owner; }
             });
             Action<Peer> spawn = to => make();
@@ -143,13 +148,12 @@ namespace UnityEngine
         {
             var to = Others();
             if (!to.Any()) return;
-            foreach (var view in peer.objects.SelectMany(go => go.components.OfType<NetworkView>()).Where(v => v.owner == peer && !v.destroyed)
-                .GroupBy(v => v.transform.root).Select(g => g.First()).ToList())
+            foreach (var view in Views(peer.objects).Where(v => v.owner == peer && !v.destroyed).GroupBy(v => v.transform.root).Select(g => g.First()).ToList())
             {
                 var id = view.viewID;
                 Vector3 position = view.transform.root.position;
                 Quaternion rotation = view.transform.root.rotation;
-                Spread(other => { var copy = Find(other, id); if (copy != null) { copy.transform.root.position = position; copy.transform.root.rotation = rotation; } }, false, id, to);
+                Spread(other => { var copy = Find(other, id)?.transform.root; if (copy != null) { copy.position = position; copy.rotation = rotation; } }, false, id, to);
             }
         }
 
@@ -163,7 +167,7 @@ namespace UnityEngine
 
         internal void DestroyPlayerObjects(NetworkPlayer player)
         {
-            foreach (var view in peer.objects.SelectMany(go => go.components.OfType<NetworkView>()).Where(v => v.owner == player.peer).ToList())
+            foreach (var view in Views(peer.objects).Where(v => v.owner == player.peer).ToList())
                 if (!view.destroyed) Destroy(view.viewID);
         }
 
