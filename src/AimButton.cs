@@ -16,7 +16,7 @@ public class AimButton : MonoBehaviour {
 		if(Input.touchCount > 0){
 			foreach(Touch touch in Input.touches){	
 				if(touch.phase == TouchPhase.Began){
-					if(guiTexture.HitTest(touch.position)){
+					if(weaponManager != null && guiTexture.HitTest(touch.position)){
 						weaponManager.gameObject.GetComponent<WeaponManager>().Aim();
 					}
 				}

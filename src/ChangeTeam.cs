@@ -12,8 +12,8 @@ public class ChangeTeam : MonoBehaviour {
 		GameObject player = FindPlayer();
 		ClassManager cm = player.GetComponent<ClassManager>();
 				
-		// This changes the team on this machine only. No SetTeam RPC is sent.
-		cm.SetTeamTo(cm.Team == Team.Red ? (int)Team.Blue : (int)Team.Red);
+		// The SetTeam RPC changes the team on every peer, and on those that join later.
+		cm.networkView.RPC("SetTeam", RPCMode.AllBuffered, cm.networkView.viewID, cm.Team == Team.Red ? (int)Team.Blue : (int)Team.Red);
 		
 		GameObject.Find("Team").GetComponent<GUIText>().text = cm.Team.ToString();
 		// The player respawns after the switch.

@@ -53,8 +53,9 @@ public class ClassManager : MonoBehaviour {
 	void Update() {
 		// check if teams are set
 		GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
-		// This retries every frame while Team is None outside deathmatch.
-		if (Team == Team.None 
+		// The owner retries every frame while its Team is None outside deathmatch; a copy waits for
+		// its owner's SetTeam.
+		if (networkView.isMine && Team == Team.None 
 			&& gameType != GameType.FFA) {
 			SetMyTeam();
 		}

@@ -21,7 +21,8 @@ public class ConnectionGUI : MonoBehaviour {
 	
 	void Update() {
 		// This runs every frame while disconnected, so a host session starts automatically and
-		// starts again after a disconnect.
+		// starts again after a disconnect; a server that fails to start stops it until the level
+		// loads again.
 		if (Network.peerType == NetworkPeerType.Disconnected)
 	    {
 			useNAT = true;
@@ -37,8 +38,12 @@ public class ConnectionGUI : MonoBehaviour {
 			NetworkConnectionError error 
 				= Network.InitializeServer(dedicatedServer ? 16 : 15, listenPort, useNAT);
 					
+			if (error != NetworkConnectionError.NoError) {
+				Debug.LogError("Server start failed: " + error);
+				enabled = false;
+			}
 			// if we're not using a dedicated server, send a servermessage to players
-			if (!dedicatedServer) {
+			else if (!dedicatedServer) {
 				// Every object is told the level is loaded, as a client is in OnConnectedToServer.
 				GameObject[] gos = (GameObject[])FindObjectsOfType(typeof(GameObject));
 				foreach (GameObject go in gos)		

@@ -20,7 +20,7 @@ public class FollowPlayer : MonoBehaviour
         Vector3 targetPosition = Target.position;
         // Aims at the target's x and z at its own height, so it only turns around the vertical
         // axis.
-        Vector3 myPosition = new Vector3( targetPosition.x, transform.localPosition.y, targetPosition.z );
+        Vector3 myPosition = new Vector3( targetPosition.x, transform.position.y, targetPosition.z );
 
         transform.LookAt( myPosition );
 

@@ -47,12 +47,12 @@ public class Gun : MonoBehaviour {
 			return;
 		}
 		
-		if(TotalAmmo > clipSize){ //fill clip, take away ammo
+		if(TotalAmmo > clipSize - Ammo){ //fill clip, take away what it took
+			TotalAmmo -= clipSize - Ammo;
 			Ammo = clipSize;
-			TotalAmmo -= clipSize;
 		}
 		else{ //grab rest of ammo
-			Ammo = TotalAmmo;
+			Ammo += TotalAmmo;
 			TotalAmmo = 0;
 		}
 	}

@@ -58,7 +58,7 @@ public class IronSights : MonoBehaviour {
 	}
 	
 	void Update(){
-		if(aiming && transform.localPosition != AimPosition){
+		if(aiming){
 			curVect = AimPosition - transform.localPosition;
 			if(Mathf.Abs(Vector3.Distance(transform.localPosition, AimPosition)) < (curVect.magnitude/aimSpeed * Time.deltaTime) - 0.5f){
 				transform.localPosition = AimPosition;	

@@ -34,6 +34,7 @@ public class PauseMenu : MonoBehaviour {
 				{
 					if (Network.peerType == NetworkPeerType.Disconnected)
 					{
+						showMenu = true;
 						pauseMenuObject.SetActive (true);
 						// Pausing only happens offline; in multiplayer the menu opens but time
 						// keeps running.
@@ -70,15 +71,15 @@ public class PauseMenu : MonoBehaviour {
 	
 	public void HideMenu()
 	{
+		showMenu = false;
 		pauseMenuObject.SetActive(false);
 		Time.timeScale = 1.0F;
 	}
 	
 	public void ToggleMenu()
 	{
-		// showMenu is the only record of whether the menu is open. The touch path in Update and
-		// HideMenu both change the menu without updating it, so a later toggle can get out of
-		// step.
+		// showMenu is the only record of whether the menu is open; the touch path in Update and
+		// HideMenu keep it in step.
 		showMenu = !showMenu;
 		
 		if (showMenu)

@@ -47,12 +47,12 @@ public class Score : MonoBehaviour
 		{
 			if(RedScore >= fragLimit)
 			{
-				networkView.RPC("TeamWin", RPCMode.All, (int)Team.Red);
+				networkView.RPC("TeamWin", RPCMode.Others, (int)Team.Red);
 				TeamWin((int)Team.Red);
 			}
 			else if(BlueScore >= fragLimit)
 			{
-				networkView.RPC("TeamWin", RPCMode.All, (int)Team.Blue);
+				networkView.RPC("TeamWin", RPCMode.Others, (int)Team.Blue);
 				TeamWin((int)Team.Blue);
 			}
 		}

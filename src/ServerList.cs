@@ -37,10 +37,7 @@ public class ServerList : MonoBehaviour
 		GUILayout.BeginArea(new Rect(0, Screen.height / 4 + 30 ,Screen.width, Screen.height));
 		if(data.Length > 0)
 		{	
-			if(data.Length > StartNumber + ServersPerPage)
-			{
-				GameObject.Find("Next").GetComponent<GUIText>().enabled = true;	
-			}
+			GameObject.Find("Next").GetComponent<GUIText>().enabled = data.Length > StartNumber + ServersPerPage;
 			
 			
 			for(int i = StartNumber; i < StartNumber + ServersPerPage && i < data.Length; i++)

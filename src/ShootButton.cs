@@ -12,7 +12,7 @@ public class ShootButton : MonoBehaviour {
 		
 		if(Input.touchCount > 0){
 			foreach(Touch touch in Input.touches){	
-				if(guiTexture.HitTest(touch.position)){
+				if(weaponManager != null && guiTexture.HitTest(touch.position)){
 					weaponManager.gameObject.GetComponent<WeaponManager>().Shoot();
 				}
 			}

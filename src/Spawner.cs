@@ -18,8 +18,8 @@ public class Spawner : MonoBehaviour
 	void OnNetworkLoadedLevel () 
 	{
 		GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
-		GameObject spawn = spawnPoints[Random.Range(0, spawnPoints.Length - 1)];
-	    GameObject obj = Network.Instantiate(ObjectToSpawn, transform.position, transform.rotation, 0) as GameObject;
+		GameObject spawn = spawnPoints[Random.Range(0, spawnPoints.Length)];
+	    GameObject obj = Network.Instantiate(ObjectToSpawn, spawn.transform.position, spawn.transform.rotation, 0) as GameObject;
 	}
 	
 	void OnPlayerDisconnected(NetworkPlayer player)

@@ -20,7 +20,7 @@ public class StartMasterServer : MonoBehaviour
 			while(true)
 			{
 				string line = reader.ReadLine();
-				if(string.IsNullOrEmpty(line))
+				if(line == null)
 				{
 					break;
 				}

@@ -119,8 +119,8 @@ public class WeaponManager : MonoBehaviour
 
 				// If the network view component exists, send the shoot event via RPC
 				NetworkView netView = null;
-				// netView stays null when the player has no NetworkView, and the TakeDamage call
-				// further down reads netView.viewID.
+				// netView stays null when the player has no NetworkView; the TakeDamage call further
+				// down then names no attacker.
 				if (MyPlayer.GetComponent<NetworkView>() != null) {
 					netView = MyPlayer.GetComponent<NetworkView>();
 					netView.RPC ("ShootAnim", RPCMode.Others, netView.viewID);
@@ -137,7 +137,7 @@ public class WeaponManager : MonoBehaviour
 					{
 						NetworkView hitObj = hit.transform.gameObject.GetComponent<NetworkView>();
 						// Send the shot via RPC to the hit obj, we will let them pick up the damage and respond accordingly
-						hitObj.RPC("TakeDamage", RPCMode.All, hitObj.viewID, GetWeaponDamage(SelectedWeapon), netView.viewID);						
+						hitObj.RPC("TakeDamage", RPCMode.All, hitObj.viewID, GetWeaponDamage(SelectedWeapon), netView != null ? netView.viewID : new NetworkViewID());						
 					}
 					else
 					{

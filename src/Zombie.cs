@@ -74,6 +74,7 @@ public class Zombie : MonoBehaviour
             if ( sinceGameStart.TotalMinutes > 4 )
             {
                 Die();
+                return;
             }
 
             Vector3 targetPosition = target.transform.position;

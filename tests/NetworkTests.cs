@@ -198,6 +198,55 @@ public class NetworkTests : Online
         var copy = seen.GetComponent<ClassManager>();
         Assert.Equal(("Jo", "Private I", Weapon.MP5, Team.Blue), (copy.PlayerName, copy.PlayerRank, seen.GetComponentInChildren<WeaponManager>().SelectedWeapon, copy.Team));
         Assert.Equal(Team.Blue, mine.GetComponent<ClassManager>().Team);
+        Assert.Equal(Team.Blue, hana.GetComponent<ClassManager>().Team);
+        Assert.Equal(Team.Blue, third.Run(() => GameObject.FindGameObjectsWithTag("Player")).Single(p => p.networkView.viewID == mine.networkView.viewID).GetComponent<ClassManager>().Team);
+    }
+
+    [Fact]
+    public void AFreeForAllStaysWithoutTeamsForAJoinerFromATeamGame()
+    {
+        host = Program.Host("Hana", GameType.FFA);
+        joiner = new Peer();
+        joiner.LevelLoader = level => Levels.Load(joiner, level);
+        PlayerPrefs.SetInt("GameType", (int)GameType.TDM);
+        joiner.Load("ServerList");
+        joiner.Frame();
+        joiner.Press("Connect");
+        Frames(2, joiner);
+        Frames(4, host, joiner);
+        Assert.Equal(Team.None, Player(host, true).GetComponent<ClassManager>().Team);
+        Assert.Equal(Team.None, Player(joiner, false).GetComponent<ClassManager>().Team);
+    }
+
+    [Fact]
+    public void SpawnersPickEverySpawnPointAndEveryMobType()
+    {
+        var peer = new Peer();
+        Network.InitializeServer(15, 25000, false);
+        var points = new[] { new Vector3(4, 0, 0), new Vector3(0, 0, 6) };
+        foreach (var p in points)
+        {
+            var point = Levels.Make("SpawnPoint", null);
+            point.tag = "SpawnPoint";
+            point.transform.position = p;
+            point.transform.rotation = Quaternion.LookRotation(-p);
+        }
+        var spawner = Levels.Make("Spawner", null, typeof(Spawner)).GetComponent<Spawner>();
+        spawner.ObjectToSpawn = peer.Asset(Levels.Make("Thing", null, typeof(NetworkView))).transform;
+        Levels.Make("MobSpawn", null).tag = "MobSpawn";
+        var mobs = Levels.Make("MobSpawner", null, typeof(MeshRenderer), typeof(MobSpawner)).GetComponent<MobSpawner>();
+        var runner = Levels.Zombie(peer);
+        runner.name = "Runner";
+        mobs.MobsToSpawn = new[] { Levels.Zombie(peer), runner };
+        mobs.MinMobs = 20;
+        mobs.MaxMobs = 21;
+        Backdate(mobs, "lastSpawn", 40);
+        for (int i = 0; i < 20; i++) spawner.SendMessage("OnNetworkLoadedLevel");
+        peer.Frame();
+        var things = Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(go => go.name == "Thing(Clone)").ToList();
+        Assert.Equal(points, things.Select(t => t.transform.position).Distinct().OrderBy(p => p.z));
+        foreach (var t in things) Near(-t.transform.position.normalized, t.transform.forward);
+        Assert.Contains("Runner(Clone)", GameObject.FindGameObjectsWithTag("Enemy").Select(z => z.name));
     }
 
     [Fact]

@@ -123,8 +123,8 @@ public class WeaponTests : Play
     [Theory]
     [InlineData(3, 0, 3, 0)]
     [InlineData(8, 20, 8, 20)]
-    [InlineData(2, 20, 8, 12)]
-    [InlineData(2, 5, 5, 0)]
+    [InlineData(2, 20, 8, 14)]
+    [InlineData(2, 5, 7, 0)]
     public void GunReloadFillsTheClipFromTheTotal(int ammo, int total, int ammoAfter, int totalAfter)
     {
         new Peer();
