@@ -194,12 +194,13 @@ public class NetworkTests : Online
         third.Frame();
         Program.Join(third, host);
         Frames(2, third, host, joiner);
-        var seen = third.Run(() => GameObject.FindGameObjectsWithTag("Player")).Single(p => p.networkView.viewID == jo.networkView.viewID);
+        GameObject Seen(GameObject player) => third.Run(() => GameObject.FindGameObjectsWithTag("Player")).Single(p => p.networkView.viewID == player.networkView.viewID);
+        var seen = Seen(jo);
         var copy = seen.GetComponent<ClassManager>();
         Assert.Equal(("Jo", "Private I", Weapon.MP5, Team.Blue), (copy.PlayerName, copy.PlayerRank, seen.GetComponentInChildren<WeaponManager>().SelectedWeapon, copy.Team));
         Assert.Equal(Team.Blue, mine.GetComponent<ClassManager>().Team);
         Assert.Equal(Team.Blue, hana.GetComponent<ClassManager>().Team);
-        Assert.Equal(Team.Blue, third.Run(() => GameObject.FindGameObjectsWithTag("Player")).Single(p => p.networkView.viewID == mine.networkView.viewID).GetComponent<ClassManager>().Team);
+        Assert.Equal(Team.Blue, Seen(mine).GetComponent<ClassManager>().Team);
     }
 
     [Fact]
