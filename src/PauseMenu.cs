@@ -7,10 +7,9 @@ public class PauseMenu : MonoBehaviour {
 	private GameObject mPMenuObject;
 	
 	/// <summary>
-	/// Integer divisions happen before the float casts, so odd screen sizes lose their fractional
-	/// pixels.
+	/// The divisions are integer divisions, so odd screen sizes lose their fractional pixels.
 	/// </summary>
-	private Rect menuRect = new Rect((float)(Screen.width / 2) - (float)(Screen.width / 4), (float)(Screen.height / 8), (float)(Screen.width / 2), (float)(Screen.height / 3));
+	private Rect menuRect = new Rect(Screen.width / 2 - Screen.width / 4, Screen.height / 8, Screen.width / 2, Screen.height / 3);
 	
 	// Use this for initialization
 	void Start ()
