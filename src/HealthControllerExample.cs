@@ -24,7 +24,7 @@ public class HealthControllerExample : MonoBehaviour
         if ( AIEnemyEvents.onRefreshTargetList != null )
         {
             AIEventArgs args = new AIEventArgs();
-            args.name = base.gameObject.name;
+            args.name = gameObject.name;
             args.health = this.health;
             args.position = gameObject.transform.position;
             args.rotation = gameObject.transform.rotation;
@@ -71,7 +71,7 @@ public class HealthControllerExample : MonoBehaviour
         if ( AIEnemyEvents.onRefreshTargetList != null )
         {
             AIEventArgs args = new AIEventArgs();
-            args.name = base.gameObject.name;
+            args.name = gameObject.name;
             args.health = this.health;
             args.position = gameObject.transform.position;
             args.rotation = gameObject.transform.rotation;

@@ -283,10 +283,10 @@ public class WeaponManager : MonoBehaviour
 	{
 		switch (weapon)
 		{
-			case global::Weapon.Shotgun: return 100;
-			case global::Weapon.MP5: return 250;
-			case global::Weapon.AK47: return 750;
-			case global::Weapon.Blaster: return 1000;
+			case Weapon.Shotgun: return 100;
+			case Weapon.MP5: return 250;
+			case Weapon.AK47: return 750;
+			case Weapon.Blaster: return 1000;
 		}
 		// Sniper has no case here, so it costs the default of 1000.
 		return 1000;
@@ -297,8 +297,8 @@ public class WeaponManager : MonoBehaviour
 	{
 		switch (weapon)
 		{
-			case global::Weapon.MP5: return "MP50";
-			case global::Weapon.Sniper: return "Sniper Rifle";
+			case Weapon.MP5: return "MP50";
+			case Weapon.Sniper: return "Sniper Rifle";
 		}
 		return weapon.ToString();
 	}
