@@ -25,21 +25,19 @@ public class PossibleTargets
     /// </summary>
     public int Compare(PossibleTargets x, PossibleTargets y)
     {
-        PossibleTargets xTarget = x;
-        PossibleTargets yTarget = y;
-        if (xTarget.isVisible && !yTarget.isVisible)
+        if (x.isVisible && !y.isVisible)
         {
             return -1;
         }
-        else if (!xTarget.isVisible && yTarget.isVisible)
+        else if (!x.isVisible && y.isVisible)
         {
             return 1;
         }
 
-        if (xTarget.sqrDistance < yTarget.sqrDistance)
+        if (x.sqrDistance < y.sqrDistance)
             return -1;
 
-        if (xTarget.sqrDistance > yTarget.sqrDistance)
+        if (x.sqrDistance > y.sqrDistance)
             return 1;
 
         return 0;

@@ -17,7 +17,7 @@ public class AimButton : MonoBehaviour {
 			foreach(Touch touch in Input.touches){	
 				if(touch.phase == TouchPhase.Began){
 					if(weaponManager != null && guiTexture.HitTest(touch.position)){
-						weaponManager.gameObject.GetComponent<WeaponManager>().Aim();
+						weaponManager.Aim();
 					}
 				}
 			}

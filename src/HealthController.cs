@@ -129,7 +129,6 @@ public class HealthController : MonoBehaviour {
 	}
 	
 	public void Spawn(){
-		Team team = GetComponent<ClassManager>().Team;
 		GameObject[] splocats = GameObject.FindGameObjectsWithTag("SpawnPoint");
 		GameObject spot = splocats[Random.Range(0, splocats.Length)];
 			

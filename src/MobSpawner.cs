@@ -79,7 +79,7 @@ public class MobSpawner : MonoBehaviour
             var zOffset = random.Next( Radius / 2, Radius ) * deltaZ;
 
             var position = new Vector3( spawnPoint.x + xOffset, spawnPoint.y, spawnPoint.z + zOffset );
-            var zombie = Network.Instantiate( MobsToSpawn[UnityEngine.Random.Range( 0, MobsToSpawn.Length )], position, transform.rotation, 0 ) as GameObject;
+            Network.Instantiate( MobsToSpawn[UnityEngine.Random.Range( 0, MobsToSpawn.Length )], position, transform.rotation, 0 );
         }
     }
 }

@@ -29,7 +29,7 @@ public class NetworkAnimations : MonoBehaviour
 			   	if(state == WalkState.Idle)
 			   	{
 					state = WalkState.Walking;
-					networkView.RPC("StartWalk", RPCMode.All, new object[]{networkView.viewID});
+					networkView.RPC("StartWalk", RPCMode.All, networkView.viewID);
 			   	}
 			}
 			else
@@ -37,7 +37,7 @@ public class NetworkAnimations : MonoBehaviour
 				if(state != WalkState.Idle)
 			   	{
 					state = WalkState.Idle;
-					networkView.RPC("StopWalk", RPCMode.All, new object[]{networkView.viewID});
+					networkView.RPC("StopWalk", RPCMode.All, networkView.viewID);
 			   	}
 			}
 		}

@@ -39,8 +39,6 @@ public class Score : MonoBehaviour
 			GameObject obj = (GameObject)Resources.Load("HUDMessage");
 			obj.GetComponent<GUIText>().text = "+100 Exp";
 			Instantiate(obj);
-			
-			GameObject player = FindPlayer();
 		}
 		
 		if(Network.peerType == NetworkPeerType.Server)
@@ -81,8 +79,7 @@ public class Score : MonoBehaviour
 			if(networkView.viewID == viewId)
 			{		
 				int myCredits = PlayerPrefs.GetInt("Credits");
-				int killCredits = 10;
-				killCredits = 50;
+				int killCredits = 50;
 					
 				PlayerPrefs.SetInt("Credits", myCredits + killCredits);
 				Kills++;

@@ -13,7 +13,7 @@ public class ShootButton : MonoBehaviour {
 		if(Input.touchCount > 0){
 			foreach(Touch touch in Input.touches){	
 				if(weaponManager != null && guiTexture.HitTest(touch.position)){
-					weaponManager.gameObject.GetComponent<WeaponManager>().Shoot();
+					weaponManager.Shoot();
 				}
 			}
 		}	

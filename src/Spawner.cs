@@ -19,7 +19,7 @@ public class Spawner : MonoBehaviour
 	{
 		GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
 		GameObject spawn = spawnPoints[Random.Range(0, spawnPoints.Length)];
-	    GameObject obj = Network.Instantiate(ObjectToSpawn, spawn.transform.position, spawn.transform.rotation, 0) as GameObject;
+	    Network.Instantiate(ObjectToSpawn, spawn.transform.position, spawn.transform.rotation, 0);
 	}
 	
 	void OnPlayerDisconnected(NetworkPlayer player)

@@ -128,7 +128,6 @@ public class WeaponManager : MonoBehaviour
 			
 				// Next, check to see if something got hit
 				RaycastHit hit;
-				hit = new RaycastHit();
 				if (Physics.Raycast(new Ray(mainCam.transform.position, mainCam.transform.TransformDirection(Vector3.forward)),
 					out hit, GetWeaponRange(SelectedWeapon))) {
 					// Only objects tagged "Enemy" receive damage over the network, applied by every
