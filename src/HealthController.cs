@@ -129,8 +129,8 @@ public class HealthController : MonoBehaviour {
 	}
 	
 	public void Spawn(){
-		GameObject[] splocats = GameObject.FindGameObjectsWithTag("SpawnPoint");
-		GameObject spot = splocats[Random.Range(0, splocats.Length)];
+		GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
+		GameObject spot = spawnPoints[Random.Range(0, spawnPoints.Length)];
 			
 		transform.position = spot.transform.position;
 	}
