@@ -32,8 +32,6 @@ public class ConnectionGUI : MonoBehaviour {
 			// connect watch out for case where there are no name chosen
 			if (PlayerPrefs.GetString("PlayerName") == string.Empty)
 				PlayerPrefs.SetString("PlayerName","Player");
-				
-			string gameName = PlayerPrefs.GetString("PlayerName") + "'s game";
 			
 			NetworkConnectionError error 
 				= Network.InitializeServer(dedicatedServer ? 16 : 15, listenPort, useNAT);
@@ -55,11 +53,6 @@ public class ConnectionGUI : MonoBehaviour {
 	void OnGUI() {
 		
 		GUI.skin.font = Resources.Load("Commodore") as Font;
-		
-		if (Network.peerType == NetworkPeerType.Server) {
-			string ip = Network.player.externalIP;
-			string port = Network.player.port.ToString();
-		}
 	}
 	
 	void OnConnectedToServer() {

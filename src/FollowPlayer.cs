@@ -30,9 +30,6 @@ public class FollowPlayer : MonoBehaviour
         // units per second.
         if ( distance > 4 )
         {
-            Vector3 direction = new Vector3( targetPosition.x, transform.position.y, targetPosition.z ) - transform.position;
-            direction.Normalize();
-
             var amountToMove = MoveSpeed * Time.deltaTime;
 
             animation.Play();

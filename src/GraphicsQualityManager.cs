@@ -39,7 +39,6 @@ public class GraphicsQualityManager : MonoBehaviour {
 		{
 			// For increases in performance, decrease the clip plane
 			string qual = PlayerPrefs.GetString("Quality").ToLower();
-			string sensitivity = PlayerPrefs.GetString ("Sensitivity").ToLower();
 			float fogEnd = RenderSettings.fogEndDistance;
 			float clipPlane = mainCam.farClipPlane;
 			

@@ -26,7 +26,6 @@ public class RegisterOnMasterServer : MonoBehaviour
 					PlayerPrefs.SetString("PlayerName", "Player");	
 				}
 				
-				GameType gameType = (GameType)PlayerPrefs.GetInt("GameType");
 				string serverName = PlayerPrefs.GetString("ServerName");
 				if(serverName == string.Empty)
 				{

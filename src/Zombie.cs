@@ -88,9 +88,6 @@ public class Zombie : MonoBehaviour
             if ( distance > 5 )
             {
                 // Start following
-                Vector3 direction = new Vector3( targetPosition.x, transform.position.y, targetPosition.z ) - transform.position;
-                direction.Normalize();
-
                 var amountToMove = moveSpeed * Time.deltaTime;
 
                 GetComponent<CharacterController>().Move( transform.forward * amountToMove );
